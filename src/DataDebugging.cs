@@ -1,0 +1,9 @@
+namespace UniLogNav
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    internal class DataDebugging
+    {
+    }
+}

@@ -1,0 +1,148 @@
+using System;
+using System.Windows.Navigation;
+
+namespace UniLogNav
+{
+	/// <summary>
+	/// Page6.xaml 的交互逻辑
+	/// </summary>
+	public partial class Page6: PageFunction<object>
+	{
+		/// <summary>
+		/// Holds the recording-interval choice from RB1..RB8, 0 to 7. It stays 0 if no button is
+		/// checked, so OK then saves 0 rather than the stored setting.
+		/// </summary>
+		private int index;
+		/// <summary>
+		/// Holds the mode choice from MB1..MB5, 0 to 4, and likewise defaults to 0 when nothing is
+		/// checked.
+		/// </summary>
+		private int rindex;
+		Transfer trans6 = new Transfer();
+        /// <summary>
+        /// The passed Transfer replaces the field's own instance, so changes made here reach the
+        /// caller's object even before OK is pressed.
+        /// </summary>
+        public Page6(ref Transfer transfer)
+		{
+			this.InitializeComponent();
+			trans6 = transfer;
+            // Shows the stored limit value so that OK with no edit saves it back unchanged.
+            gwBox.Text = Properties.Settings.Default.GW.ToString();
+		}
+
+		// When the user clicks OK return with the result.
+		private void okButton_Click(object sender, System.Windows.RoutedEventArgs e)
+		{
+			// Settings are saved before the Transfer is filled, so the choices persist even though
+			// the page returns straight afterwards.
+			Properties.Settings.Default.Index = index;
+			Properties.Settings.Default.Rindex = rindex;
+			Properties.Settings.Default.GW = Convert.ToDouble(gwBox.Text);
+			Properties.Settings.Default.Save();
+
+
+
+			// The text is parsed a second time here. Both parses see the same text, so the saved
+			// value and the returned value agree.
+			trans6.GW = Convert.ToDouble(gwBox.Text);
+			trans6.Newtimer3 = index;
+			trans6.Enga = rindex;
+			ReturnEventArgs<object> args = new ReturnEventArgs<object>(trans6);
+			base.OnReturn(args);
+		}
+
+		// When the user clicks cancel return null.
+		private void cancelButton_Click(object sender, System.Windows.RoutedEventArgs e)
+		{
+			base.OnReturn(null);
+		}
+
+        /// <summary>
+        /// Each Checked handler writes its index straight into the shared Transfer, so the choice
+        /// is visible to the caller even after Cancel.
+        /// </summary>
+        private void RB1_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 0;
+            trans6.Newtimer3 = index;
+        }
+
+        private void RB2_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 1;
+            trans6.Newtimer3 = index;
+        }
+
+
+
+
+        private void RB3_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 2;
+            trans6.Newtimer3 = index;
+        }
+
+        private void RB4_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 3;
+            trans6.Newtimer3 = index;
+        }
+
+        private void RB5_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 4;
+            trans6.Newtimer3 = index;
+        }
+
+        private void RB6_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 5;
+            trans6.Newtimer3 = index;
+        }
+
+        private void RB7_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 6;
+            trans6.Newtimer3 = index;
+        }
+
+        private void RB8_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.index = 7;
+            trans6.Newtimer3 = index;
+        }
+
+        private void MB1_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.rindex = 0;
+            trans6.Enga = rindex;
+        }
+
+        private void MB2_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.rindex = 1;
+            trans6.Enga = rindex;
+        }
+
+        private void MB3_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.rindex = 2;
+            trans6.Enga = rindex;
+        }
+
+        private void MB4_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.rindex = 3;
+            trans6.Enga = rindex;
+        }
+
+        private void MB5_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.rindex = 4;
+            trans6.Enga = rindex;
+        }
+
+
+    }
+}

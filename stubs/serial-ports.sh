@@ -16,4 +16,5 @@ unshare -m bash -c 'mount -t tmpfs tmpfs /sys/class/tty &&
     mkdir -p /sys/class/tty/ttyUSB0/device/tty /sys/class/tty/ttyUSB1/device/tty && exec "$@"' bash "$@"
 status=$?
 kill "${pids[@]}"
+wait
 exit $status

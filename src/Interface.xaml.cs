@@ -113,6 +113,7 @@ namespace UniLogNav
         
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
+            if (ComPortNames.SelectedItem != null) serial.PortName = ComPortNames.SelectedItem.ToString();
             UniLogNav.Properties.Settings.Default.Portname = serial.PortName;
             UniLogNav.Properties.Settings.Default.Save();
             trans2.PortName1 = serial.PortName;

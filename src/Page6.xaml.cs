@@ -9,13 +9,13 @@ namespace UniLogNav
 	public partial class Page6: PageFunction<object>
 	{
 		/// <summary>
-		/// Holds the recording-interval choice from RB1..RB8, 0 to 7. It stays 0 if no button is
-		/// checked, so OK then saves 0 rather than the stored setting.
+		/// Holds the recording-interval choice from RB1..RB8, 0 to 7. It starts from the stored
+		/// setting, so OK with no button checked saves that back.
 		/// </summary>
 		private int index;
 		/// <summary>
-		/// Holds the mode choice from MB1..MB5, 0 to 4, and likewise defaults to 0 when nothing is
-		/// checked.
+		/// Holds the mode choice from MB1..MB5, 0 to 4, and likewise starts from the stored
+		/// setting.
 		/// </summary>
 		private int rindex;
 		Transfer trans6 = new Transfer();
@@ -27,6 +27,8 @@ namespace UniLogNav
 		{
 			this.InitializeComponent();
 			trans6 = transfer;
+			index = Properties.Settings.Default.Index;
+			rindex = Properties.Settings.Default.Rindex;
             // Shows the stored limit value so that OK with no edit saves it back unchanged.
             gwBox.Text = Properties.Settings.Default.GW.ToString();
 		}

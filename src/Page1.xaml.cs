@@ -436,7 +436,7 @@ namespace UniLogNav
                     try
                     {
                         lf = System.IO.File.Create(fullpath);      //   Meßdatei 
-                        zv = 1;
+                        zv = 0;
                         aTimer.Stop();
                     }
                     catch (Exception) { }
@@ -612,12 +612,11 @@ namespace UniLogNav
 
                             //        CH4
                             mittelwert_ch4 = logData.sValue2;
-                            // With no CH4 readings, rwCH4 keeps its previous value, which is then
-                            // multiplied by the range factor again.
-                            if (k != 0) rwCH4 = mittelwert_ch4 / k;
+                            // With no CH4 readings, rwCH4 keeps its previous value, which is
+                            // already scaled.
+                            if (k != 0) rwCH4 = mittelwert_ch4 / k * Ranges[rangeIndex];
                             k = 0;
                             mittelwert_ch4 = 0.0;
-                            rwCH4 *= Ranges[rangeIndex];
                             transfer.MWCH4g = rwCH4;
                             //  add to property
                             VoltageViewModel.VoltagePoint vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
@@ -676,10 +675,9 @@ namespace UniLogNav
                         {
                             zv++;
                             mittelwert_thc = logData.sValue1;
-                            if (ll != 0) rwTHC = mittelwert_thc / ll;
+                            if (ll != 0) rwTHC = mittelwert_thc / ll * Ranges[rangeIndex];
                             ll = 0;
                             mittelwert_thc = 0.0;
-                            rwTHC *= Ranges[rangeIndex];
                             transfer.MWTHCg = rwTHC;
                             Properties.Settings.Default.Lfn = zv;                    //   Aktualisiere letzte Folgenummer
                             Properties.Settings.Default.Save();                      //   und sichere sie
@@ -690,21 +688,19 @@ namespace UniLogNav
 
                             //        CH4
                             mittelwert_ch4 = logData.sValue2;
-                            if (k != 0) rwCH4 = mittelwert_ch4 / k;
+                            if (k != 0) rwCH4 = mittelwert_ch4 / k * Ranges[rangeIndex];
                             k = 0;
                             mittelwert_ch4 = 0.0;
-                            rwCH4 *= Ranges[rangeIndex];
                             transfer.MWCH4g = rwCH4;
                             //  add to property CH4
                             vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
                             B = rwCH4.ToString("N");
-                            // NMHC is taken from the already scaled THC and CH4 values and then
-                            // scaled again. Example at factor 10: THC 5 and CH4 2 give NMHC (5 −
-                            // 2) × 10 = 30.
+                            // NMHC is taken from the already scaled THC and CH4 values. Example at
+                            // factor 10: THC 5 and CH4 2 give NMHC 5 − 2 = 3.
                             rwNMHC = rwTHC - rwCH4;
-                            rwNMHC *= Ranges[rangeIndex];
                             Properties.Settings.Default.NMHC = rwNMHC;
+                            transfer.MWNMHCg = rwNMHC;
                             Properties.Settings.Default.Save();                      //   und sichere sie
                             C = rwNMHC.ToString("N");
                             DataContext = logData;
@@ -764,10 +760,9 @@ namespace UniLogNav
                         {
                             zv++;
                             mittelwert_thc = logData.sValue1;
-                            if (ll != 0) rwTHC = mittelwert_thc / ll;
+                            if (ll != 0) rwTHC = mittelwert_thc / ll * Ranges[rangeIndex];
                             ll = 0;
                             mittelwert_thc = 0.0;
-                            rwTHC *= Ranges[rangeIndex];
                             transfer.MWTHCg = rwTHC;
                             Properties.Settings.Default.Lfn = zv;                    //   Aktualisiere letzte Folgenummer
                             Properties.Settings.Default.Save();                      //   und sichere sie
@@ -776,10 +771,9 @@ namespace UniLogNav
                             A = rwTHC.ToString("N");
                             //        CH4
                             mittelwert_ch4 = logData.sValue2;
-                            if (k != 0) rwCH4 = mittelwert_ch4 / k;
+                            if (k != 0) rwCH4 = mittelwert_ch4 / k * Ranges[rangeIndex];
                             k = 0;
                             mittelwert_ch4 = 0.0;
-                            rwCH4 *= Ranges[rangeIndex];
                             transfer.MWCH4g = rwCH4;
                             vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
@@ -902,11 +896,12 @@ namespace UniLogNav
             if (tra_sec == 0) cmod = CurMinutes % tra_min;
             else
                 cmod = CurSeconds % tra_sec;
-            // ac stops the same due second or minute from triggering again on later 100 ms ticks.
-            // It is cleared once cmod leaves 0.
-            if (cmod == 0 && ac == 0)
+            // ac holds the due second (positive) or minute (negative) last taken, so each due second
+            // or minute gives one reading on its many 100 ms ticks. It is cleared once cmod leaves 0.
+            int due = tra_sec == 0 ? -1 - CurMinutes : 1 + CurSeconds;
+            if (cmod == 0 && ac != due)
             {
-                ac = 1; //   wir nehmen alles was wir kriegen können
+                ac = due; //   wir nehmen alles was wir kriegen können
                 WriteData1();
                 inbyte = received_data1;
                 // If the port returns "err", nothing is output for this interval and the THC sum
@@ -936,11 +931,10 @@ namespace UniLogNav
                     }
                 }
                 inbyte = "err";
+                // Port 2 is read after OutData has taken the record, so its sum enters the next one.
+                WriteData2();
             }
             if (cmod != 0) ac = 0;
-            // At 1 s every second is due, so cmod never leaves 0 and ac has to be cleared here,
-            // otherwise only the first reading would ever be taken.
-            if (tra_sec == 1) ac = 0; //   nur einmal je Anzeige aktualisieren
         }
 
 

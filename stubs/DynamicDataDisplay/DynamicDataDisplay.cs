@@ -28,16 +28,17 @@ namespace Microsoft.Research.DynamicDataDisplay
 
         public ChartPlotter()
         {
-            SizeChanged += (s, e) => Redraw();
+            SizeChanged += (s, e) => lines.ForEach(Draw);
         }
 
         public void AddLineGraph<T>(EnumerableDataSource<T> source, Color color, double thickness, string description)
         {
             Polyline line = new Polyline { Stroke = new SolidColorBrush(color), StrokeThickness = thickness };
-            lines.Add(Tuple.Create<Func<IEnumerable<Point>>, Polyline>(source.GetPoints, line));
+            Tuple<Func<IEnumerable<Point>>, Polyline> entry = Tuple.Create<Func<IEnumerable<Point>>, Polyline>(source.GetPoints, line);
+            lines.Add(entry);
             Children.Add(line);
-            source.DataChanged += (s, e) => Redraw();
-            Redraw();
+            source.DataChanged += (s, e) => Draw(entry);
+            Draw(entry);
         }
 
         public void FitToView()
@@ -46,17 +47,14 @@ namespace Microsoft.Research.DynamicDataDisplay
             if (all.Count == 0) return;
             double minX = all.Min(p => p.X), minY = all.Min(p => p.Y);
             view = new Rect(minX, minY, Math.Max(all.Max(p => p.X) - minX, 1e-9), Math.Max(all.Max(p => p.Y) - minY, 1e-9));
-            Redraw();
+            lines.ForEach(Draw);
         }
 
-        private void Redraw()
+        private void Draw(Tuple<Func<IEnumerable<Point>>, Polyline> l)
         {
-            foreach (Tuple<Func<IEnumerable<Point>>, Polyline> l in lines)
-            {
-                l.Item2.Points = new PointCollection(l.Item1().Select(p => new Point(
-                    (p.X - view.X) / view.Width * ActualWidth,
-                    ActualHeight - (p.Y - view.Y) / view.Height * ActualHeight)));
-            }
+            l.Item2.Points = new PointCollection(l.Item1().Select(p => new Point(
+                (p.X - view.X) / view.Width * ActualWidth,
+                ActualHeight - (p.Y - view.Y) / view.Height * ActualHeight)));
         }
     }
 }
@@ -89,8 +87,8 @@ namespace Microsoft.Research.DynamicDataDisplay.DataSources
     public class EnumerableDataSource<T>
     {
         private readonly IEnumerable<T> data;
-        private Func<T, double> xMapping = x => 0;
-        private Func<T, double> yMapping = y => 0;
+        private Func<T, double> xMapping;
+        private Func<T, double> yMapping;
 
         public event EventHandler DataChanged;
 

@@ -45,13 +45,15 @@ namespace UniLogNav
             try
             {
 
-                // With no ports, Length - 1 is -1, which throws IndexOutOfRangeException and
-                // produces the "1" result.
-                ser1.PortName = ports[ports.Length - 1];
+                // Port 1 takes the port saved on the Interface page when it is listed and not "COM1".
+                // Otherwise it takes the last name; with no ports, Length - 1 is -1, which throws
+                // IndexOutOfRangeException and produces the "1" result.
+                string chosen = Properties.Settings.Default.Portname;
+                ser1.PortName = chosen != "COM1" && Array.IndexOf(ports, chosen) >= 0 ? chosen : ports[ports.Length - 1];
                 ser1.BaudRate = Properties.Settings.Default.Baudrate;
 
-                // With two or more ports, port 1 takes the last name and port 2 the one before it.
-                // For example, COM3 and COM4 give ser1=COM4 and ser2=COM3.
+                // With two or more ports, port 2 takes the last name, or the one before it when the last
+                // is port 1's. For example, COM3 and COM4 with no port chosen give ser1=COM4 and ser2=COM3.
                 if (ports.Length > 1)
                 {
                     if (ser1.IsOpen) ser1.Close();
@@ -59,8 +61,7 @@ namespace UniLogNav
                     // Waits one second after closing before the port names are reassigned.
                     System.Threading.Thread.Sleep(1000);
 
-                    ser1.PortName = ports[ports.Length - 1];
-                    ser2.PortName = ports[ports.Length - 2];
+                    ser2.PortName = ports[ports.Length - 1] != ser1.PortName ? ports[ports.Length - 1] : ports[ports.Length - 2];
                     ser2.BaudRate = Properties.Settings.Default.Baudrate;
                 }
             }

@@ -56,5 +56,29 @@ namespace UniLogNav.Tests
             }
             finally { sr.Dispose(); }
         }
+
+        [Fact]
+        public void Port_saved_on_the_interface_page_is_port_1()
+        {
+            // The first listed name is not the last one, so it is not port 1 without the setting.
+            string chosen = System.IO.Ports.SerialPort.GetPortNames()[0];
+            int port = chosen[chosen.Length - 1] - '0';
+            SerialPortReader sr = new SerialPortReader();
+            try
+            {
+                Properties.Settings.Default.Portname = chosen;
+                Assert.Equal("0", sr.InitPort("INIT"));
+                Send(port, "T3.00\r\n");
+                Send(1 - port, "T4.00\r\n");
+                WaitFor(() => sr.ReadData1("READ") != null && sr.ReadData2("READ2") != null);
+                Assert.Equal("T3.00", sr.ReadData1("READ"));
+                Assert.Equal("T4.00", sr.ReadData2("READ2"));
+            }
+            finally
+            {
+                Properties.Settings.Default.Portname = "COM1";
+                sr.Dispose();
+            }
+        }
     }
 }

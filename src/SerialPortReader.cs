@@ -48,6 +48,9 @@ namespace UniLogNav
                 // Port 1 takes the port saved on the Interface page when it is listed and not "COM1".
                 // Otherwise it takes the last name; with no ports, Length - 1 is -1, which throws
                 // IndexOutOfRangeException and produces the "1" result.
+                // A port still open from an earlier call is closed first, since an open port's name
+                // cannot be set.
+                if (ser1.IsOpen) ser1.Close();
                 string chosen = Properties.Settings.Default.Portname;
                 ser1.PortName = chosen != "COM1" && Array.IndexOf(ports, chosen) >= 0 ? chosen : ports[ports.Length - 1];
                 ser1.BaudRate = Properties.Settings.Default.Baudrate;
@@ -80,8 +83,9 @@ namespace UniLogNav
                 System.Threading.Thread.Sleep(1000);
                 ser1.Dispose();
             }
-            // Handlers are added with +=, so each call to InitPort adds one more subscription and
-            // events fire that many times.
+            // The handlers are removed before they are added, so repeated calls to InitPort keep
+            // one subscription per port.
+            ser1.DataReceived -= new SerialDataReceivedEventHandler(Receive1);
             ser1.DataReceived += new SerialDataReceivedEventHandler(Receive1);
             ser1.Handshake = Handshake.None;
             ser1.Parity = Parity.None;
@@ -93,6 +97,7 @@ namespace UniLogNav
             // is therefore never opened.
             if (ser2.PortName != "COM1")
             {
+                ser2.DataReceived -= new SerialDataReceivedEventHandler(Receive2);
                 ser2.DataReceived += new SerialDataReceivedEventHandler(Receive2);
                 ser2.Handshake = Handshake.None;
                 ser2.Parity = Parity.None;
@@ -148,10 +153,14 @@ namespace UniLogNav
 
         private void Receive2(object sender, SerialDataReceivedEventArgs e)
         {
-            // This handler has no try block, so a timeout or closed port raises the exception on
-            // the serial event thread.
-            if (ser2.IsOpen)   received_data2 = ser2.ReadLine();
-            received_data2 = received_data2.Trim(new Char[] { ' ', '\r', '\n' });
+            try
+            {
+                // A read that fails, for example on a port closed while it waits for a newline, is
+                // caught as in Receive1.
+                if (ser2.IsOpen)   received_data2 = ser2.ReadLine();
+                received_data2 = received_data2.Trim(new Char[] { ' ', '\r', '\n' });
+            }
+            catch (Exception ex) { Console.WriteLine(ex.Message); }
         }
         public string ReadData1(string text)
         {

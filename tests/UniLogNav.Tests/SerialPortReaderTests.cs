@@ -40,6 +40,27 @@ namespace UniLogNav.Tests
         }
 
         [Fact]
+        public void Ports_read_again_after_a_new_InitPort_while_port_2_waits_for_a_line_end()
+        {
+            SerialPortReader sr = new SerialPortReader();
+            try
+            {
+                Assert.Equal("0", sr.InitPort("INIT"));
+                Send(0, "T5");
+                Send(1, "T5");
+                Thread.Sleep(1000);
+                // Closing port 2 fails its waiting read; uncaught, that ends the test process.
+                Assert.Equal("0", sr.InitPort("INIT"));
+                Send(0, ".00\r\n");
+                Send(1, ".00\r\n");
+                WaitFor(() => sr.ReadData1("READ") != null && sr.ReadData2("READ2") != null);
+                Assert.EndsWith(".00", sr.ReadData1("READ"));
+                Assert.EndsWith(".00", sr.ReadData2("READ2"));
+            }
+            finally { sr.Dispose(); }
+        }
+
+        [Fact]
         public void Port_reads_again_after_close_and_open()
         {
             SerialPortReader sr = new SerialPortReader();

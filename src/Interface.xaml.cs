@@ -63,8 +63,9 @@ namespace UniLogNav
                     ElementList.Add(item);
                 }
                 ComPortNames.ItemsSource = ElementList;
-                // The ComboBox has no selection yet, so the text here is normally empty.
-                serial.PortName = ComPortNames.Text;
+                // The ComboBox has no selection yet, so the text here is normally empty and the port
+                // keeps its default name.
+                if (ComPortNames.Text != string.Empty) serial.PortName = ComPortNames.Text;
             }
 
             catch

@@ -83,7 +83,7 @@ namespace UniLogNav
         private readonly int[] Ranges = new int[] { 1, 10, 100, 1000, 10000 };
         private readonly SerialPortReader sr = new SerialPortReader();
         public ListView Items { get; set; }
-        private readonly bool first = true;
+        private bool first = true;
         private readonly DispatcherTimer dispatcherTimer = new DispatcherTimer();
 
         public Page1(SerialPortReader reader)
@@ -153,11 +153,12 @@ namespace UniLogNav
 
             try
             {
-                // Creating the file and disposing it in the finally block only makes sure the log
-                // file exists. WriteLog reopens it by path for every entry.
+                // Creating the file and disposing it at once only makes sure the log file exists.
+                // WriteLog reopens it by path for every entry.
                 if (!System.IO.File.Exists(logpath))   //   Logfile auf D protokollieren
                 {
                     logf = System.IO.File.Create(logpath);
+                    logf.Dispose();
                     WriteLog("Logfile created");
                 }
             }
@@ -243,7 +244,6 @@ namespace UniLogNav
             dtype = Properties.Settings.Default.DType;   //  welches Gerät?
 
             Init();
-            first = false;
         }
         private static System.Timers.Timer aTimer;
         private static void SetTimer()
@@ -450,6 +450,7 @@ namespace UniLogNav
                 string cultureName = CultureInfo.CurrentCulture.Name;
                 if (first)
                 {
+                    first = false;
                     switch (cultureName)
                     {
                         case "de-DE":
@@ -566,6 +567,7 @@ namespace UniLogNav
                                 WriteLog(exl.ToString());
                                 if (first)
                                 {
+                                    first = false;
                                     switch (cultureName)
                                     {
                                         case "de-DE":
@@ -903,9 +905,8 @@ namespace UniLogNav
             {
                 ac = due; //   wir nehmen alles was wir kriegen können
                 WriteData1();
-                inbyte = received_data1;
-                // If the port returns "err", nothing is output for this interval and the THC sum
-                // is cleared.
+                // WriteData1 sets inbyte to the line as read. If the port returns "err", nothing is
+                // output for this interval and the THC sum is cleared.
                 if (inbyte != "err") this.Dispatcher.Invoke(new Action(OutData));
                 else
                 {
@@ -1091,7 +1092,7 @@ namespace UniLogNav
                     {
                         WriteLog(exs.ToString());
                         received_data1 = string.Empty;
-                        mittelwert_thc = 0.0;
+                        mittelwert_ch4 = 0.0;
                         MessageBox.Show("Fehler serieller Port", exs.Message);
                     }
                 }
@@ -1142,7 +1143,7 @@ namespace UniLogNav
                     {
                         WriteLog(exs.ToString());
                         received_data2 = string.Empty;
-                        mittelwert_thc = 0.0;
+                        mittelwert_ch4 = 0.0;
                         MessageBox.Show("Fehler serieller Port", exs.Message);
                     }
                 }

@@ -8,7 +8,7 @@ namespace UniLogNav
 	/// </summary>
 	public partial class Page4 : System.Windows.Navigation.PageFunction<Object>
     {
-        private string _myFileName;
+        private string _myFileName = Properties.Settings.Default.FullFile;
         public string MyFileName
         {
             get { return _myFileName; }
@@ -19,7 +19,7 @@ namespace UniLogNav
         Transfer trans4 = new Transfer();
         /// <summary>
         /// The save dialog opens while the page is being built. If the user cancels it, MyFileName
-        /// stays null.
+        /// keeps the stored file.
         /// </summary>
         public Page4(ref Transfer transfer)
         {
@@ -54,8 +54,7 @@ namespace UniLogNav
 		private void Button_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
 
-           // If the dialog was cancelled, this stores null as the file setting and returns a null
-           // FileName.
+           // If the dialog was cancelled, this stores and returns the file that was stored before.
            Properties.Settings.Default.FullFile = this.MyFileName;
            Properties.Settings.Default.Save();
 

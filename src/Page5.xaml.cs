@@ -9,7 +9,8 @@ namespace UniLogNav
 	/// </summary>
 	public partial class Page5:PageFunction<Object>
 	{
-        private string _myFileName;
+        // Starts from the stored file, so OK after a cancelled dialog keeps it.
+        private string _myFileName = Properties.Settings.Default.FullFile;
         public string MyFileName
         {
             get { return _myFileName; }
@@ -52,8 +53,8 @@ namespace UniLogNav
 		// When the user clicks OK return with the result.
 		private void button1_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-			// Saves again on OK. If the dialog was cancelled, this overwrites the setting with
-			// null.
+			// Saves again on OK. If the dialog was cancelled, the stored file is saved back
+			// unchanged.
 			Properties.Settings.Default.FullFile = this.MyFileName;
 			Properties.Settings.Default.Save();
 	

@@ -40,14 +40,14 @@ namespace UniLogNav
 			// the page returns straight afterwards.
 			Properties.Settings.Default.Index = index;
 			Properties.Settings.Default.Rindex = rindex;
-			Properties.Settings.Default.GW = Convert.ToDouble(gwBox.Text);
+			// A limit that is not a number keeps the stored one.
+			if (double.TryParse(gwBox.Text, out double gwValue)) Properties.Settings.Default.GW = gwValue;
 			Properties.Settings.Default.Save();
 
 
 
-			// The text is parsed a second time here. Both parses see the same text, so the saved
-			// value and the returned value agree.
-			trans6.GW = Convert.ToDouble(gwBox.Text);
+			// The saved limit is returned, so the saved value and the returned value agree.
+			trans6.GW = Properties.Settings.Default.GW;
 			trans6.Newtimer3 = index;
 			trans6.Enga = rindex;
 			ReturnEventArgs<object> args = new ReturnEventArgs<object>(trans6);

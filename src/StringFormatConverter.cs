@@ -35,8 +35,8 @@ namespace UniLogNav
             }
             else
             {
-                // Throws NullReferenceException when the value is null and no format is given.
-                return (value.ToString());
+                // A null value with no format gives an empty string.
+                return (value?.ToString() ?? string.Empty);
             }
 
 

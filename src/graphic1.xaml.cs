@@ -66,9 +66,14 @@ namespace UniLogNav
             this.updateCollectionTimer.Interval = TimeSpan.FromSeconds(tra);
             this.updateCollectionTimer.Tick += updateCollectionTimer_Tick;
             this.updateCollectionTimer.Start();
+            // The timer stops while another page is shown and starts again when this one returns.
+            this.Unloaded += (s, e) => this.updateCollectionTimer.Stop();
+            this.Loaded += (s, e) => this.updateCollectionTimer.Start();
 
-            // The first point uses the measurement fields before any tick has read them, so its
-            // readings are zero.
+            // The first point takes the current readings, as each tick does.
+            mwTHCg = transgra.MWTHCg;
+            mwCH4g = transgra.MWCH4g;
+            mwNMHCg = transgra.MWNMHCg;
             voltagePointCollection.Add(new VoltagePoint(mwTHCg, mwCH4g, mwNMHCg, DateTime.Now, gw));
 
             // DType picks the series: 1 THC, 2 THC and CH4, 3 adds NMHC, 4 shows THC and CH4

@@ -38,16 +38,16 @@ namespace UniLogNav
                     helpfileName = Path.Combine(helpfileDir, "UniLog_e.xps");
                     break;
             }
+            XpsDocument HelpXps = null;
             try
             {
-                XpsDocument HelpXps = new XpsDocument(helpfileName, System.IO.FileAccess.Read);
+                HelpXps = new XpsDocument(helpfileName, System.IO.FileAccess.Read);
                 helpDocViewer.Document = HelpXps.GetFixedDocumentSequence();
-                // Closing right after handing over the document sequence means pages must already
-                // be readable without the package.
-                HelpXps.Close();
+                // The package stays open, since the viewer reads each page from it when it is shown.
             }
             catch (Exception ex)
             {
+                if (HelpXps != null) HelpXps.Close();
                 // A missing or unreadable file leaves the viewer empty and only shows a message;
                 // the page still opens.
                 Console.WriteLine(ex.Message);

@@ -59,7 +59,6 @@ namespace UniLogNav
                 // is port 1's. For example, COM3 and COM4 with no port chosen give ser1=COM4 and ser2=COM3.
                 if (ports.Length > 1)
                 {
-                    if (ser1.IsOpen) ser1.Close();
                     if (ser2.IsOpen) ser2.Close();
                     // Waits one second after closing before the port names are reassigned.
                     System.Threading.Thread.Sleep(1000);
@@ -76,13 +75,6 @@ namespace UniLogNav
 
 
 
-            if (ser1.IsOpen)
-            {
-
-                ser1.Close();
-                System.Threading.Thread.Sleep(1000);
-                ser1.Dispose();
-            }
             // The handlers are removed before they are added, so repeated calls to InitPort keep
             // one subscription per port.
             ser1.DataReceived -= new SerialDataReceivedEventHandler(Receive1);

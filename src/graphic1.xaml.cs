@@ -107,23 +107,23 @@ namespace UniLogNav
             // plotted line.
             var ds = new EnumerableDataSource<VoltagePoint>(voltagePointCollection);
             // The x value comes from the date axis so points line up with its DateTime labels.
-            ds.SetXMapping(new Func<VoltagePoint, double>((VoltagePoint x) => dateAxis.ConvertToDouble(x.Date)));
-            ds.SetYMapping(new Func<VoltagePoint, double>((VoltagePoint y) => y.VoltageTHC));
+            ds.SetXMapping(x => dateAxis.ConvertToDouble(x.Date));
+            ds.SetYMapping(y => y.VoltageTHC);
             plotter.AddLineGraph(ds, Colors.Green, 2, "THC");
         }
         public void plotCH4()
         {
             var ds = new EnumerableDataSource<VoltagePoint>(voltagePointCollection);
-            ds.SetXMapping(new Func<VoltagePoint, double>((VoltagePoint x) => dateAxis.ConvertToDouble(x.Date)));
-            ds.SetYMapping(new Func<VoltagePoint, double>((VoltagePoint y) => y.VoltageCH4));
+            ds.SetXMapping(x => dateAxis.ConvertToDouble(x.Date));
+            ds.SetYMapping(y => y.VoltageCH4);
             plotter.AddLineGraph(ds, Colors.Blue, 2, "CH4");
         }
 
         public void plotNMHC()
         {
             var ds = new EnumerableDataSource<VoltagePoint>(voltagePointCollection);
-            ds.SetXMapping(new Func<VoltagePoint, double>((VoltagePoint x) => dateAxis.ConvertToDouble(x.Date)));
-            ds.SetYMapping(new Func<VoltagePoint, double>((VoltagePoint y) => y.VoltageNMHC));
+            ds.SetXMapping(x => dateAxis.ConvertToDouble(x.Date));
+            ds.SetYMapping(y => y.VoltageNMHC);
             plotter.AddLineGraph(ds, Colors.Brown, 2, "NMHC");
             this.plotter.FitToView();
 
@@ -131,22 +131,22 @@ namespace UniLogNav
         public void plotGW()
         {
             var ds = new EnumerableDataSource<VoltagePoint>(voltagePointCollection);
-            ds.SetXMapping(new Func<VoltagePoint, double>((VoltagePoint x) => dateAxis.ConvertToDouble(x.Date)));
-            ds.SetYMapping(new Func<VoltagePoint, double>((VoltagePoint y) => y.GwVoltage));
+            ds.SetXMapping(x => dateAxis.ConvertToDouble(x.Date));
+            ds.SetYMapping(y => y.GwVoltage);
             plotter.AddLineGraph(ds, Colors.Red, 2, "GW");
         }
         public void plotTHC1()
         {
             var ds = new EnumerableDataSource<VoltagePoint>(voltagePointCollection);
-            ds.SetXMapping(new Func<VoltagePoint, double>((VoltagePoint x) => dateAxis.ConvertToDouble(x.Date)));
-            ds.SetYMapping(new Func<VoltagePoint, double>((VoltagePoint y) => y.VoltageTHC));
+            ds.SetXMapping(x => dateAxis.ConvertToDouble(x.Date));
+            ds.SetYMapping(y => y.VoltageTHC);
             plotter.AddLineGraph(ds, Colors.Green, 2, "THC1");
         }
         public void plotTHC2()
         {
             var ds = new EnumerableDataSource<VoltagePoint>(voltagePointCollection);
-            ds.SetXMapping(new Func<VoltagePoint, double>((VoltagePoint x) => dateAxis.ConvertToDouble(x.Date)));
-            ds.SetYMapping(new Func<VoltagePoint, double>((VoltagePoint y) => y.VoltageCH4));
+            ds.SetXMapping(x => dateAxis.ConvertToDouble(x.Date));
+            ds.SetYMapping(y => y.VoltageCH4);
             plotter.AddLineGraph(ds, Colors.Blue, 2, "THC2");
         }
         

@@ -139,8 +139,8 @@ namespace UniLogNav
             // while the port is still being set up.
             rangeIndex = Properties.Settings.Default.Rindex;
             selectedIndex = Properties.Settings.Default.Index;  //  Messintervall
-            transfer.Newtimer3 = selectedIndex;                 //    an Page2
-            transfer.Enga = rangeIndex;                         //     Messbereich
+            transfer.IntervalIndex = selectedIndex;             //    an Page2
+            transfer.RangeIndex = rangeIndex;                   //     Messbereich
             fulldir = Properties.Settings.Default.FullDir;      //   Verzeichnis   
             fulldir_en = Properties.Settings.Default.FullDir_en;//   Verzeichnis  
             fullfile = Properties.Settings.Default.FullFile;    //   Datei

@@ -14,7 +14,7 @@ namespace UniLogNav
 		/// </summary>
 		private int index;
 		/// <summary>
-		/// Holds the mode choice from MB1..MB5, 0 to 4, and likewise starts from the stored
+		/// Holds the range choice from MB1..MB5, 0 to 4, and likewise starts from the stored
 		/// setting.
 		/// </summary>
 		private int rindex;
@@ -48,8 +48,8 @@ namespace UniLogNav
 
 			// The saved limit is returned, so the saved value and the returned value agree.
 			trans6.GW = Properties.Settings.Default.GW;
-			trans6.Newtimer3 = index;
-			trans6.Enga = rindex;
+			trans6.IntervalIndex = index;
+			trans6.RangeIndex = rindex;
 			ReturnEventArgs<object> args = new ReturnEventArgs<object>(trans6);
 			base.OnReturn(args);
 		}
@@ -67,13 +67,13 @@ namespace UniLogNav
         private void RB1_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 0;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void RB2_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 1;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
 
@@ -82,67 +82,67 @@ namespace UniLogNav
         private void RB3_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 2;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void RB4_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 3;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void RB5_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 4;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void RB6_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 5;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void RB7_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 6;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void RB8_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.index = 7;
-            trans6.Newtimer3 = index;
+            trans6.IntervalIndex = index;
         }
 
         private void MB1_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.rindex = 0;
-            trans6.Enga = rindex;
+            trans6.RangeIndex = rindex;
         }
 
         private void MB2_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.rindex = 1;
-            trans6.Enga = rindex;
+            trans6.RangeIndex = rindex;
         }
 
         private void MB3_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.rindex = 2;
-            trans6.Enga = rindex;
+            trans6.RangeIndex = rindex;
         }
 
         private void MB4_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.rindex = 3;
-            trans6.Enga = rindex;
+            trans6.RangeIndex = rindex;
         }
 
         private void MB5_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             this.rindex = 4;
-            trans6.Enga = rindex;
+            trans6.RangeIndex = rindex;
         }
 
 

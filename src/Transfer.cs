@@ -9,7 +9,7 @@ namespace UniLogNav
         string _portname1, _portname2;
         int _baudrate;
         string mypath;
-        int newtimer3;
+        int intervalIndex;
         bool checkstate;
         string filename;
         bool stoprec, serok;
@@ -19,7 +19,7 @@ namespace UniLogNav
         double mbgraf ;
         int maxpoints;
         int dtype;
-        int myEnga;
+        int rangeIndex;
         double _mwTHCg ;
         double _mwCH4g ;
         double _mwNMHCg;
@@ -58,10 +58,10 @@ namespace UniLogNav
         /// <summary>
         /// Recording-interval index 0 to 7, as set by Page6.
         /// </summary>
-        public int Newtimer3
+        public int IntervalIndex
         {
-            get { return newtimer3; }
-            set { newtimer3 = value; }
+            get { return intervalIndex; }
+            set { intervalIndex = value; }
         }
 
         public int BaudRate
@@ -131,12 +131,12 @@ namespace UniLogNav
         }
 
         /// <summary>
-        /// Mode index 0 to 4, as set by Page6.
+        /// Range index 0 to 4, as set by Page6.
         /// </summary>
-        public int Enga
+        public int RangeIndex
         {
-            get { return myEnga; }
-            set { myEnga = value; }
+            get { return rangeIndex; }
+            set { rangeIndex = value; }
         }
 
         public decimal Graber

@@ -37,8 +37,7 @@ namespace UniLogNav
         /// <returns></returns>
         public string InitPort(string inittext)
         {
-            String text = inittext;
-            Console.WriteLine(text);
+            Console.WriteLine(inittext);
 
 
             string[] ports = SerialPort.GetPortNames();
@@ -69,8 +68,7 @@ namespace UniLogNav
             }
             catch (IndexOutOfRangeException)
             {
-                int errorcode = 1;
-                return errorcode.ToString();
+                return "1";
             }
 
 
@@ -109,14 +107,10 @@ namespace UniLogNav
                 catch ( Exception ex )
                 {
                     Console.WriteLine(ex.Message) ;
-                    int errorcode = 2;
-                    return errorcode.ToString();
+                    return "2";
                 }
             }
-            {
-                int errorcode = 0;
-                return errorcode.ToString();
-            }
+            return "0";
 
 
 
@@ -156,35 +150,31 @@ namespace UniLogNav
         }
         public string ReadData1(string text)
         {
-            String MyText = text;
-            Console.WriteLine(MyText);
+            Console.WriteLine(text);
             return received_data1;
         }
         public string ReadData2(string text)
         {
-            String MyText = text;
-            Console.WriteLine(MyText);
+            Console.WriteLine(text);
             return received_data2;
         }
 
         public string OpenPort(string text)
         {
-            String MyText = text;
-            Console.WriteLine(MyText);
+            Console.WriteLine(text);
 
             // Returns "0" if port 1 is open after a 100 ms wait, otherwise "1". Open itself can
             // still throw.
             if (!ser1.IsOpen) ser1.Open();
             System.Threading.Thread.Sleep(100);
-            if (ser1.IsOpen) return (0.ToString()); else return (1.ToString());
+            if (ser1.IsOpen) return "0"; else return "1";
 
 
         }
         public string ClosePort(string text)
         {
 
-            String MyText = text;
-            Console.WriteLine(MyText);
+            Console.WriteLine(text);
 
             ser1.Close();
 
@@ -192,7 +182,7 @@ namespace UniLogNav
             System.Threading.Thread.Sleep(1000);
 
 
-            return (0.ToString());
+            return "0";
 
         }
         #endregion

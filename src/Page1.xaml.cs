@@ -28,13 +28,13 @@ namespace UniLogNav
 
         private string received_data1;
         private string received_data2;
-        private string A;
-        private string B;
-        private string C;
+        private string value1;
+        private string value2;
+        private string value3;
         public string myDateSeparator;
-        public int j;
-        public int k;
-        public int ll;
+        public int thcCountType2;
+        public int ch4Count;
+        public int thcCount;
         public System.IO.FileStream lf;
         public System.IO.FileStream logf;
         private int tra;
@@ -54,7 +54,7 @@ namespace UniLogNav
         public double mittelwert_ch4 = 0.0;        /// Mittelwert CH4
         /// <summary>
         /// Device types: 1 THC, 2 THC and CH4, 3 THC, CH4 and NMHC, 4 two THC channels. Type 4
-        /// carries its second THC channel in the CH4 fields (rwCH4, mittelwert_ch4, k).
+        /// carries its second THC channel in the CH4 fields (rwCH4, mittelwert_ch4, ch4Count).
         /// </summary>
         private int dtype = 1;    /// Gerätetype 1: THC, 2: THC CH4, 3: THC CH4 NMHC 4: THC THC
         private double rwTHC = 0.0;                // Messwert THC
@@ -497,12 +497,12 @@ namespace UniLogNav
                         {
                             zv++;
                             mittelwert_thc = logData.sValue1;
-                            // ll counts the readings added since the last output. With no readings
+                            // thcCount counts the readings since the last output. With no readings
                             // the average is 0 rather than a division by zero. Example: 3 readings
                             // summing to 1.5 give 0.5.
-                            if (ll != 0) rwTHC = mittelwert_thc / ll;
+                            if (thcCount != 0) rwTHC = mittelwert_thc / thcCount;
                             else rwTHC = 0;
-                            ll = 0;
+                            thcCount = 0;
                             mittelwert_thc = 0.0;
                             rwTHC *= Ranges[rangeIndex];
                             transfer.MWTHCg = rwTHC;
@@ -513,15 +513,15 @@ namespace UniLogNav
                             //  add to property
                             VoltageViewModel.VoltagePoint vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
-                            A = rwTHC.ToString("N");
+                            value1 = rwTHC.ToString("N");
                             DataContext = logData;
                             // Every row is added straight to Items, so the table keeps growing for
                             // the whole session.
-                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), A, "", "")
+                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), value1, "", "")
                             {
                                 pNumber = zv.ToString(),
                                 pDateTime = actualDateTime.Content.ToString(),
-                                pValue1 = A
+                                pValue1 = value1
                             }
                            );
 
@@ -553,7 +553,7 @@ namespace UniLogNav
                                     swl.Write(";");
                                     swl.Write(DateTime.Now.ToLongTimeString());
                                     swl.Write(";");
-                                    swl.Write(A);
+                                    swl.Write(value1);
                                     swl.WriteLine();
                                     swl.Flush();
                                     swl.Close();
@@ -599,33 +599,33 @@ namespace UniLogNav
                         {
                             zv++;
                             mittelwert_thc = logData.sValue1;
-                            // Device type 2 counts its THC readings in j, not ll, because
-                            // WriteData1 only increments j for type 2.
-                            if (j != 0) rwTHC = mittelwert_thc / j;
+                            // Device type 2 counts its THC readings in thcCountType2, not thcCount,
+                            // because WriteData1 only increments thcCountType2 for type 2.
+                            if (thcCountType2 != 0) rwTHC = mittelwert_thc / thcCountType2;
                             else
                                 rwTHC = 0;
-                            j = 0;
+                            thcCountType2 = 0;
                             mittelwert_thc = 0.0;
                             rwTHC *= Ranges[rangeIndex];
                             transfer.MWTHCg = rwTHC;
                             Properties.Settings.Default.Lfn = zv;                    //   Aktualisiere letzte Folgenummer
                             Properties.Settings.Default.Save();                      //   und sichere sie
-                            A = rwTHC.ToString("N");
+                            value1 = rwTHC.ToString("N");
 
                             //        CH4
                             mittelwert_ch4 = logData.sValue2;
                             // With no CH4 readings, rwCH4 keeps its previous value, which is
                             // already scaled.
-                            if (k != 0) rwCH4 = mittelwert_ch4 / k * Ranges[rangeIndex];
-                            k = 0;
+                            if (ch4Count != 0) rwCH4 = mittelwert_ch4 / ch4Count * Ranges[rangeIndex];
+                            ch4Count = 0;
                             mittelwert_ch4 = 0.0;
                             transfer.MWCH4g = rwCH4;
                             //  add to property
                             VoltageViewModel.VoltagePoint vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
-                            B = rwCH4.ToString("N");
+                            value2 = rwCH4.ToString("N");
                             DataContext = logData;
-                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), A, B, ""));
+                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), value1, value2, ""));
                             if (dgListView.Items.Count > 0)
                             {
                                 var border = VisualTreeHelper.GetChild(dgListView, 0) as Decorator;
@@ -648,9 +648,9 @@ namespace UniLogNav
                                     swl.Write(";");
                                     swl.Write(DateTime.Now.ToLongTimeString());
                                     swl.Write(";");
-                                    swl.Write(A);
+                                    swl.Write(value1);
                                     swl.Write(";");
-                                    swl.Write(B);
+                                    swl.Write(value2);
                                     swl.WriteLine();
                                     swl.Close();
                                 }
@@ -677,8 +677,8 @@ namespace UniLogNav
                         {
                             zv++;
                             mittelwert_thc = logData.sValue1;
-                            if (ll != 0) rwTHC = mittelwert_thc / ll * Ranges[rangeIndex];
-                            ll = 0;
+                            if (thcCount != 0) rwTHC = mittelwert_thc / thcCount * Ranges[rangeIndex];
+                            thcCount = 0;
                             mittelwert_thc = 0.0;
                             transfer.MWTHCg = rwTHC;
                             Properties.Settings.Default.Lfn = zv;                    //   Aktualisiere letzte Folgenummer
@@ -686,27 +686,27 @@ namespace UniLogNav
                             //  add to property THC
                             VoltageViewModel.VoltagePoint vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
-                            A = rwTHC.ToString("N");
+                            value1 = rwTHC.ToString("N");
 
                             //        CH4
                             mittelwert_ch4 = logData.sValue2;
-                            if (k != 0) rwCH4 = mittelwert_ch4 / k * Ranges[rangeIndex];
-                            k = 0;
+                            if (ch4Count != 0) rwCH4 = mittelwert_ch4 / ch4Count * Ranges[rangeIndex];
+                            ch4Count = 0;
                             mittelwert_ch4 = 0.0;
                             transfer.MWCH4g = rwCH4;
                             //  add to property CH4
                             vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
-                            B = rwCH4.ToString("N");
+                            value2 = rwCH4.ToString("N");
                             // NMHC is taken from the already scaled THC and CH4 values. Example at
                             // factor 10: THC 5 and CH4 2 give NMHC 5 − 2 = 3.
                             rwNMHC = rwTHC - rwCH4;
                             Properties.Settings.Default.NMHC = rwNMHC;
                             transfer.MWNMHCg = rwNMHC;
                             Properties.Settings.Default.Save();                      //   und sichere sie
-                            C = rwNMHC.ToString("N");
+                            value3 = rwNMHC.ToString("N");
                             DataContext = logData;
-                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), A, B, C));
+                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), value1, value2, value3));
                             if (dgListView.Items.Count > 0)
                             {
                                 var border = VisualTreeHelper.GetChild(dgListView, 0) as Decorator;
@@ -735,11 +735,11 @@ namespace UniLogNav
                                 swl.Write(";");
                                 swl.Write(DateTime.Now.ToLongTimeString());
                                 swl.Write(";");
-                                swl.Write(A);
+                                swl.Write(value1);
                                 swl.Write(";");
-                                swl.Write(B);
+                                swl.Write(value2);
                                 swl.Write(";");
-                                swl.Write(C);
+                                swl.Write(value3);
                                 swl.WriteLine();
                                 swl.Flush();
                                 swl.Close();
@@ -762,24 +762,24 @@ namespace UniLogNav
                         {
                             zv++;
                             mittelwert_thc = logData.sValue1;
-                            if (ll != 0) rwTHC = mittelwert_thc / ll * Ranges[rangeIndex];
-                            ll = 0;
+                            if (thcCount != 0) rwTHC = mittelwert_thc / thcCount * Ranges[rangeIndex];
+                            thcCount = 0;
                             mittelwert_thc = 0.0;
                             transfer.MWTHCg = rwTHC;
                             Properties.Settings.Default.Lfn = zv;                    //   Aktualisiere letzte Folgenummer
                             Properties.Settings.Default.Save();                      //   und sichere sie
                             VoltageViewModel.VoltagePoint vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
-                            A = rwTHC.ToString("N");
+                            value1 = rwTHC.ToString("N");
                             //        CH4
                             mittelwert_ch4 = logData.sValue2;
-                            if (k != 0) rwCH4 = mittelwert_ch4 / k * Ranges[rangeIndex];
-                            k = 0;
+                            if (ch4Count != 0) rwCH4 = mittelwert_ch4 / ch4Count * Ranges[rangeIndex];
+                            ch4Count = 0;
                             mittelwert_ch4 = 0.0;
                             transfer.MWCH4g = rwCH4;
                             vp = new VoltageViewModel.VoltagePoint(rwTHC, rwCH4, rwNMHC, DateTime.Now, gw);
                             voltagePointCollection.Add(vp);
-                            B = rwCH4.ToString("N");
+                            value2 = rwCH4.ToString("N");
                             //        File
                             try
                             {
@@ -792,9 +792,9 @@ namespace UniLogNav
                                     swl.Write(";");
                                     swl.Write(DateTime.Now.ToLongTimeString());
                                     swl.Write(";");
-                                    swl.Write(A);
+                                    swl.Write(value1);
                                     swl.Write(";");
-                                    swl.Write(B);
+                                    swl.Write(value2);
                                     swl.WriteLine();
                                     swl.Flush();
                                     swl.Close();
@@ -807,7 +807,7 @@ namespace UniLogNav
                             }
                             // For type 4 the file line is written before the table row, so a file
                             // error is logged but the row is still shown.
-                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), A, B, ""));
+                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), value1, value2, ""));
                             if (dgListView.Items.Count > 0)
                             {
                                 var border = VisualTreeHelper.GetChild(dgListView, 0) as Decorator;
@@ -1040,8 +1040,9 @@ namespace UniLogNav
         /// <summary>
         /// Reads one line from the first port and adds it to the running sums. A leading "T" marks
         /// THC and a leading "C" marks CH4. For types 1, 3 and 4 any value not starting with "C" is
-        /// parsed as THC and counted in ll. For types 2 and 3, "C" values go to the CH4 sum (k) and
-        /// "T" values to the THC sum (j). A parse error clears the THC sum and shows a message box.
+        /// parsed as THC and counted in thcCount. For types 2 and 3, "C" values go to the CH4 sum
+        /// (ch4Count) and "T" values to the THC sum (thcCountType2). A parse error clears the THC sum
+        /// and shows a message box.
         /// </summary>
         private void WriteData1()
         {
@@ -1065,7 +1066,7 @@ namespace UniLogNav
                         rwTHC = double.Parse(received_data1, NumberFormatInfo.InvariantInfo); //  true float value
                         received_data1 = string.Empty;
                         mittelwert_thc += rwTHC;
-                        ll++;
+                        thcCount++;
                     }
                     catch (Exception exs)
                     {
@@ -1086,7 +1087,7 @@ namespace UniLogNav
                         rwCH4 = double.Parse(received_data1, NumberFormatInfo.InvariantInfo); //  true float value
                         received_data1 = string.Empty;
                         mittelwert_ch4 += rwCH4;
-                        k++;
+                        ch4Count++;
                     }
                     catch (Exception exs)
                     {
@@ -1104,7 +1105,7 @@ namespace UniLogNav
                         rwTHC = double.Parse(received_data1, NumberFormatInfo.InvariantInfo); //  true float value
                         received_data1 = string.Empty;
                         mittelwert_thc += rwTHC;
-                        j++;
+                        thcCountType2++;
                     }
                     catch (Exception exs)
                     {
@@ -1137,7 +1138,7 @@ namespace UniLogNav
                     {
                         rwCH4 = double.Parse(received_data2, NumberFormatInfo.InvariantInfo); //  true float value
                         mittelwert_ch4 += rwCH4;
-                        k++;
+                        ch4Count++;
                     }
                     catch (Exception exs)
                     {

@@ -19,7 +19,6 @@ namespace UniLogNav
     public partial class Interface : PageFunction<object>
     {
         public ObservableCollection<string> ElementList;
-        private string item;
         private delegate void UpdateUiTextDelegate(string text);
         private string _myFileName { get; set; }
 
@@ -59,8 +58,7 @@ namespace UniLogNav
             {
                 foreach (string port in ports)
                 {                 
-                    item = port;
-                    ElementList.Add(item);
+                    ElementList.Add(port);
                 }
                 ComPortNames.ItemsSource = ElementList;
                 // The ComboBox has no selection yet, so the text here is normally empty and the port

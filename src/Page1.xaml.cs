@@ -427,7 +427,7 @@ namespace UniLogNav
                 fullfile = Properties.Settings.Default.FullFile;
                 fullpath_en = System.IO.Path.Combine(fulldir_en, fullfile);    //   neuer Pfad
                 fullpath = System.IO.Path.Combine(fulldir, fullfile);          //   neuer Pfad
-                dateiname.Content = fullpath.ToString();
+                dateiname.Content = fullpath;
                 // If the configured measurement file is missing (for example after a new file name
                 // was chosen), it is created and numbering restarts, so the next record gets
                 // number 1 after the increment.
@@ -517,13 +517,7 @@ namespace UniLogNav
                             DataContext = logData;
                             // Every row is added straight to Items, so the table keeps growing for
                             // the whole session.
-                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), value1, "", "")
-                            {
-                                pNumber = zv.ToString(),
-                                pDateTime = actualDateTime.Content.ToString(),
-                                pValue1 = value1
-                            }
-                           );
+                            dgListView.Items.Add(new LogData(zv.ToString(), actualDateTime.Content.ToString(), value1, "", ""));
 
                             if (dgListView.Items.Count >0)
                             {
